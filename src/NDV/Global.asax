@@ -1,0 +1,1 @@
+<%@ Application Inherits="NDV.MvcApplication" Language="C#" %>
