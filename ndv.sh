@@ -19,7 +19,7 @@ start() {
   fastcgi-mono-server4 /applications=/:"$SITE"/ /socket=tcp:127.0.0.1:$FCGI > "$RUN/fastcgi.log" 2>&1 &
   echo $! > "$RUN/fastcgi.pid"
   sed "s|@PORT@|$PORT|; s|@FCGI@|$FCGI|; s|@SITE@|$SITE|; s|@RUN@|$RUN|" nginx.conf > "$RUN/nginx.conf"
-  nginx -c "$RUN/nginx.conf" &
+  nginx -c "$RUN/nginx.conf" > "$RUN/nginx.out" 2>&1 &
   for i in $(seq 120); do
     curl -sf -o /dev/null "$URL" && { echo "NDV is at $URL"; return; }
     sleep 1
@@ -37,6 +37,6 @@ stop() {
 case "$1" in
   start) start ;;
   stop) stop ;;
-  test) start; trap stop EXIT; NDV_URL=$URL dotnet test tests -nologo ;;
+  test) start; trap stop EXIT; NDV_URL=$URL NDV_DB=$SITE/App_Data/NDV.sqlite dotnet test tests -nologo ;;
   *) echo "usage: $0 start|stop|test" >&2; exit 2 ;;
 esac

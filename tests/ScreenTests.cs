@@ -16,7 +16,9 @@ namespace NDV.Tests
         [Fact]
         public async Task UserProfileShowsTheSignedInName()
         {
-            Assert.Contains("Signed in as", await new Site().Get("/Account/UserProfile"));
+            var site = new Site();
+            await site.Register("Sana");
+            Assert.Contains("Signed in as Sana Khan", await site.Get("/Account/UserProfile"));
         }
 
         [Fact]

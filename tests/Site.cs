@@ -25,5 +25,14 @@ namespace NDV.Tests
             response.EnsureSuccessStatusCode();
             return (await response.Content.ReadAsStringAsync(), response.RequestMessage.RequestUri.AbsolutePath);
         }
+
+        /// <summary>Registers a new user, who is then signed in; returns the e-mail.</summary>
+        public async Task<string> Register(string firstName, string password = "secret")
+        {
+            string email = Guid.NewGuid().ToString("N") + "@example.pk";
+            await Post("/Home/GetRegistered", "fname", firstName, "lname", "Khan", "email", email, "phone", "0300-1234567",
+                "pswd", password, "cnic", "35202-1234567-1", "job", "Teacher", "loc", "Lahore");
+            return email;
+        }
     }
 }

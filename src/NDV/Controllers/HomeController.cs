@@ -46,7 +46,7 @@ namespace NDV.Controllers
         {
             NDVEntities1 Ndb = new NDVEntities1();
             Problem_Post p = new Problem_Post();
-            User_Info u = Ndb.User_Info.Where(x1 => x1.User_ID == 6).First();
+            User_Info u = Ndb.User_Info.Find(Session["UID"]);
             p.User_ID = u.User_ID;
             p.Problem = Request["msg1"];
             
