@@ -36,6 +36,9 @@ namespace ThinkGeo.MapSuite.MvcEdition
 
     public class Map : IHtmlString
     {
+        /// <summary>For MVC's model binder; MapActionFilter then hands the action the Map kept in the session.</summary>
+        public Map() : this(null, Unit.Empty, Unit.Empty) { }
+
         public Map(string id, Unit width, Unit height)
         {
             Id = id; Width = width; Height = height;

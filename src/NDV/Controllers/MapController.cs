@@ -61,7 +61,7 @@ namespace NDV.Controllers
         public void ClickEvent(Map map, GeoCollection<object> args)
         {
             LayerOverlay layerOverlay = (LayerOverlay)map.CustomOverlays["StaticOverlay"];
-            ShapeFileFeatureLayer featurelayer = (ShapeFileFeatureLayer)layerOverlay.Layers["WorldLayer"];
+            ShapeFileFeatureLayer featurelayer = (ShapeFileFeatureLayer)layerOverlay.Layers["DistrictLayer"];
             featurelayer.Close();
         }
     }
