@@ -64,7 +64,7 @@ namespace ThinkGeo.MapSuite.Core
     /// <summary>Items kept in the order added, each under its key.</summary>
     public class GeoCollection<T> : Dictionary<string, T>
     {
-        public void Add(T item) { Add(item is Overlay ? ((Overlay)(object)item).Name : Count.ToString(), item); }
+        public void Add(T item) { Add(item is Overlay overlay ? overlay.Name : Count.ToString(), item); }
     }
 
     public class ShapeFileFeatureLayer
