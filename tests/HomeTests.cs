@@ -32,6 +32,18 @@ namespace NDV.Tests
             Assert.Equal("/Home/Index", url);
             Assert.Contains("Welcome, Hina Khan", page);
             Assert.Equal("/Home/ErrorPage", (await new Site().Post("/Home/UserLogin", "lem", email, "lps", "wrong")).Url);
+            Assert.NotEqual("right", Sql("SELECT Password FROM User_Info WHERE Email = '" + email + "'"));
+        }
+
+        [Fact]
+        public async Task AVisitorWhoIsNotSignedInIsSentToHomePageFromIndexAndWhenPostingAProblem()
+        {
+            var site = new Site();
+            await site.Get("/Home/HomePage");
+            Assert.Contains("name=\"lem\"", await site.Get("/Home/Index"));
+            string problem = "An anonymous problem " + Guid.NewGuid();
+            Assert.Contains("name=\"lem\"", (await site.Post("/Home/saveProblemPost", "msg1", problem)).Page);
+            Assert.Equal("0", Sql("SELECT COUNT(*) FROM Problem_Post WHERE Problem = '" + problem + "'"));
         }
 
         [Fact]
@@ -64,9 +76,14 @@ namespace NDV.Tests
             var site = new Site();
             await site.Register("Omar");
             await site.Post("/Home/SaveMessages", "un", "Omar", "em", "omar@example.pk", "ph", "0300", "msg", message);
-            var sqlite = Process.Start(new ProcessStartInfo("sqlite3", new[] { Environment.GetEnvironmentVariable("NDV_DB"),
-                "SELECT Username || ',' || Email FROM UserMessage WHERE Message = '" + message + "'" }) { RedirectStandardOutput = true });
-            Assert.Equal("Omar,omar@example.pk", sqlite.StandardOutput.ReadToEnd().Trim());
+            Assert.Equal("Omar,omar@example.pk", Sql("SELECT Username || ',' || Email FROM UserMessage WHERE Message = '" + message + "'"));
+        }
+
+        /// <summary>Runs one query on the site's database with sqlite3 and returns what it prints.</summary>
+        static string Sql(string query)
+        {
+            var sqlite = Process.Start(new ProcessStartInfo("sqlite3", new[] { Environment.GetEnvironmentVariable("NDV_DB"), query }) { RedirectStandardOutput = true });
+            return sqlite.StandardOutput.ReadToEnd().Trim();
         }
 
         [Fact]

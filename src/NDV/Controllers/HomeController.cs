@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
+using System.Web.Helpers;
 using System.Web.Mvc;
 
 namespace NDV.Controllers
@@ -14,6 +15,7 @@ namespace NDV.Controllers
         public int uid;
         public ActionResult Index()
         {
+            if (!(Session["UID"] is int)) return RedirectToAction("HomePage");
             uid = (int) Session["UID"];
             NDVEntities1 Ndb = new NDVEntities1();
             List<Problem_Post> queryp = Ndb.Problem_Post.Where(x1 => x1.User_ID == uid).ToList();
@@ -44,6 +46,7 @@ namespace NDV.Controllers
         [HttpPost]
         public ActionResult saveProblemPost()
         {
+            if (!(Session["UID"] is int)) return RedirectToAction("HomePage");
             NDVEntities1 Ndb = new NDVEntities1();
             Problem_Post p = new Problem_Post();
             User_Info u = Ndb.User_Info.Find(Session["UID"]);
@@ -77,7 +80,7 @@ namespace NDV.Controllers
             bool valid = false;
             NDVEntities1 Ndb = new NDVEntities1();
             string mail = Request["lem"]; string word = Request["lps"];
-            var q = Ndb.User_Info.Where(z => z.Email.Equals(mail) && z.Password.Equals(word));
+            var q = Ndb.User_Info.Where(z => z.Email.Equals(mail)).ToList().Where(z => Crypto.VerifyHashedPassword(z.Password, word));
 
             foreach (var v in q)
             {
@@ -110,7 +113,7 @@ namespace NDV.Controllers
             u.User_Name = Request["fname"] + " " + Request["lname"];
             u.Email = Request["email"];
             u.Phone_No = Request["phone"];
-            u.Password = Request["pswd"];
+            u.Password = Crypto.HashPassword(Request["pswd"]);
             u.CNIC_No = Request["cnic"];
             u.Job = Request["job"];
             u.Location = Request["loc"];
