@@ -20,7 +20,7 @@ namespace NDV.Controllers
             NDVEntities1 Ndb = new NDVEntities1();
             List<Problem_Post> queryp = Ndb.Problem_Post.Where(x1 => x1.User_ID == uid).ToList();
 
-            List<Problem_Post> queryp1 = Ndb.Problem_Post.Select(x1 => x1).ToList();
+            List<Problem_Post> queryp1 = Ndb.Problem_Post.ToList();
             
             
             ViewBag.data = queryp;
@@ -121,9 +121,8 @@ namespace NDV.Controllers
             Ndb.SaveChanges();
 
             //Put data in session
-            User_Info n = u;
-            Session["UN"] = n.User_Name;
-            Session["UID"] = n.User_ID;
+            Session["UN"] = u.User_Name;
+            Session["UID"] = u.User_ID;
        
             return RedirectToAction("Index");
         }
